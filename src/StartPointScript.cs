@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class StartPointScript : MonoBehaviour {
+
+    void Start () {
+    }
+
+    /// <summary>
+    /// Returns null when the scene has no StartPointScript, so callers must check the result.
+    /// </summary>
+    public static Transform GetStartPoint () {
+        StartPointScript ms = FindObjectOfType<StartPointScript> ();
+        if ((bool)ms) {
+            return ms.transform;
+        } else {
+            return null;
+        }
+    }
+}
