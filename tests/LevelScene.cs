@@ -192,7 +192,7 @@ public class LevelScene
         bullet.fxMetalPrefab = Engine.Prefab(new GameObject("MetalHit"));
         w.bulletPrefab.AddComponent<FireBulletScript>();
         WeaponFX fx = go.AddComponent<WeaponFX>();
-        fx.wFX = Obj("FX", go);
+        fx.wFX = Obj("FX", go, type == WeaponController.WeaponType.firegun);
         fx.wFX.AddComponent<ParticleSystem>();
         fx.wfxRotation = Add<WFXRotation>("Barrel", go);
         fx.wfxTransform = go.transform;

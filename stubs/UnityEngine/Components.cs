@@ -160,7 +160,8 @@ namespace UnityEngine
                 far = Math.Min(far, t2);
             }
             t = near;
-            return near <= far && near >= 0;
+            // A box that already holds the start is not hit, as in the engine.
+            return near <= far && near > 1e-5f;
         }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = ~0)
@@ -275,7 +276,7 @@ namespace UnityEngine
         public void SetTrigger(string name) { triggers.Add(name); }
     }
 
-    /// <summary>Walks its object straight toward the destination at its speed while enabled.</summary>
+    /// <summary>Walks its object straight toward the destination at its speed while enabled, stopping at solid boxes.</summary>
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
@@ -291,7 +292,16 @@ namespace UnityEngine
 
         void Update()
         {
-            if (hasPath) transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
+            if (!hasPath) return;
+            Vector3 next = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
+            if (!Physics.OverlapSphere(next, 0).Any(c => !c.isTrigger && !Own(c.transform))) transform.position = next;
+        }
+
+        bool Own(Transform t)
+        {
+            for (; t != null; t = t.parent)
+                if (t == transform) return true;
+            return false;
         }
     }
 

@@ -62,7 +62,7 @@ namespace UnityEngine
             return root;
         }
 
-        /// <summary>Drops every object and all loop state, for a fresh start.</summary>
+        /// <summary>Drops every object and all loop state, for a fresh start: a new run that reads PlayerPrefs again.</summary>
         public static void Reset()
         {
             foreach (GameObject go in objects) go.destroyed = true;
@@ -73,6 +73,7 @@ namespace UnityEngine
             Input.Reset();
             GUI.clicks.Clear();
             Resources.cache.Clear();
+            PlayerPrefs.Reload();
             SceneManager.Reset();
             Application.platform = RuntimePlatform.LinuxPlayer;
             Application.systemLanguage = SystemLanguage.English;

@@ -98,6 +98,8 @@ namespace UnityEngine
             Save();
         }
 
+        internal static void Reload() { prefs = null; }
+
         public static void Save() { System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Prefs)); }
 
         public static int GetInt(string key, int defaultValue = 0)

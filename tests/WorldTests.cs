@@ -1,0 +1,99 @@
+// Level jobs 20 and 23: world props and the debug tools, run on the level LevelScene builds.
+using UnityEngine;
+using Xunit;
+
+public class WorldTests : TestBase
+{
+    [Fact]
+    public void GatesSlideSpinnersSpinShadowFollowsMarkerShowsDistanceSkidSounds()
+    {
+        LevelScene level = CombatTests.Load();
+        GameObject door = Obj("Gate", null, true);
+        GameObject trigger = Obj("GateTrigger", door);
+        trigger.AddComponent<AudioSource>();
+        trigger.AddComponent<GateScript>();
+        RotationScript spinner = Add<RotationScript>("Spinner");
+        Add<SceneMarkerScript>("Marker").gameObject.AddComponent<MeshRenderer>();
+        Transform arrow = Obj("Arrow", GameObject.Find("Marker"), true).transform;
+        ShadowScripr shadow = Add<ShadowScripr>("Shadow");
+        WheelCollidersScript wheels = Add<WheelCollidersScript>("Wheels");
+        Obj("Wheel", wheels.gameObject, true);
+        GameObject label = Engine.Prefab(new GameObject("Distance"));
+        label.AddComponent<GUIText>();
+        ScreanMarker marker = Add<ScreanMarker>("ScreenMarker");
+        marker.gt = label;
+        marker.SetMarker(Obj("Target", null, true).transform);
+        trigger.SetActive(true);
+
+        level.Enter(trigger);
+        level.car.transform.position = new Vector3(0, 0, -50);
+        level.car.transform.rotation = Quaternion.Euler(10, 30, 0);
+        for (int i = 0; i < 10; i++)
+        {
+            Engine.Frame();
+            wheels.PlayAudio();
+        }
+        Assert.True(wheels.GetComponent<AudioSource>().isPlaying && wheels.GetComponentInChildren<UnityStandardAssets.Vehicles.Car.WheelEffects>());
+        Engine.Run(1f);
+        Assert.False(wheels.GetComponent<AudioSource>().isPlaying);
+        Assert.InRange(door.transform.position.x, 10, 10.21f);
+        Assert.Equal(120, spinner.transform.eulerAngles.y, 1);
+        Assert.NotEqual(0, arrow.eulerAngles.y);
+        Assert.Equal(level.car.transform.position, shadow.transform.position);
+        Assert.Equal(new Vector3(0, 30, 0), shadow.transform.eulerAngles);
+        Assert.Equal("50 m", GameObject.Find("Distance(Clone)").GetComponent<GUIText>().text);
+        trigger.SendMessage("OnTriggerExit", level.body.GetComponent<Collider>());
+        level.car.transform.position = new Vector3(0, 0, -5);
+        Engine.Run(1.2f);
+        Assert.InRange(door.transform.position.x, -0.21f, 0.01f);
+        Assert.Null(GameObject.Find("Distance(Clone)"));
+        CombatTests.Clean();
+    }
+
+    static void Tools()
+    {
+        GameObject tools = Obj("Tools");
+        tools.AddComponent<DebugScript>().showGUI = true;
+        Button("TestAdd", tools).gameObject.AddComponent<TestAdd>();
+        Button("TestL", tools).gameObject.AddComponent<TestL>();
+        Button("TestUnlock", tools).gameObject.AddComponent<TestUnlock>();
+        tools.SetActive(true);
+    }
+
+    [Fact]
+    public void DebugToolsWorkOnlyWhenTestButtonsAreEnabled()
+    {
+        LevelScene level = CombatTests.Load(0, (1, MissionBase.MissionType.Time), (15, MissionBase.MissionType.Time));
+        MyGameSaver.PlayerMoney = 0;
+        Tools();
+        Input.SetKeyUp(KeyCode.I);
+        GUI.Click("Add50000");
+        Engine.Frame();
+        Assert.Equal((1f, 0), (Time.timeScale, MyGameSaver.PlayerMoney));
+        Assert.Null(GameObject.Find("TestAdd"));
+
+        DebugScript.enableTestBtn = true;
+        Tools();
+        Input.SetKeyUp(KeyCode.I);
+        Engine.Frame();
+        Assert.Equal(2f, Time.timeScale);
+        Input.SetKeyUp(KeyCode.U);
+        GameObject mission15 = level.MissionById(15).gameObject;
+        Click(GameObject.Find("TestUnlock"));
+        Assert.True(mission15.activeSelf);
+        mission15.SetActive(false);
+        GUI.Click("ShowAllMissions");
+        GUI.Click("Add50000");
+        GUI.Click("UnlimHealth&&Ammo");
+        Engine.Frame();
+        Click(GameObject.Find("TestAdd"));
+        Click(GameObject.Find("TestL"));
+        Assert.True(mission15.activeSelf && MyGameSaver.LoadMission(20) && !MyGameSaver.LoadMission(21));
+        Assert.Equal((1f, 11, 150000), (Time.timeScale, MyGameSaver.CMission, MyGameSaver.PlayerMoney));
+        level.health.ApplyDamage(30);
+        level.fire.gameObject.SendMessage("OnPress", true);
+        Engine.Run(0.1f);
+        Assert.Equal((31, 2), (level.health.currentHealth, level.weapons[0].bullets));
+        CombatTests.Clean();
+    }
+}
