@@ -139,7 +139,7 @@ public class AICController : AICControllerBase
             {
                 Quaternion impactRot = Quaternion.FromToRotation(Vector3.up, hit.normal);
                 QuickPool.PoolsManager.Spawn("ImpactMetal10", hit.point + hit.normal*0.001f, impactRot);
-                playerTransform.gameObject.SendMessage("ApplyDamage", aiDamage);
+                playerTransform.gameObject.SendMessage("ApplyDamage", (int)aiDamage);
                 Debug.Log(aiDamage + " " + tochnost, gameObject);
                 
             }

@@ -186,6 +186,102 @@ public class CombatTests : TestBase
         Clean();
     }
 
+    static AIHController Gunner(Vector3 position, GameObject parent = null)
+    {
+        GameObject go = Obj("Gunner", parent);
+        go.transform.position = position;
+        go.AddComponent<CapsuleCollider>();
+        go.AddComponent<AudioSource>();
+        go.AddComponent<NavMeshAgent>();
+        AIHSounds s = go.AddComponent<AIHSounds>();
+        s.detectSound = s.dieSound = new[] { new AudioClip() };
+        GameObject model = Obj("Model", go, true);
+        model.AddComponent<Animator>();
+        model.AddComponent<MeshRenderer>();
+        model.AddComponent<AnimationEventScript>();
+        AIHController ai = go.AddComponent<AIHController>();
+        ai.attackEffectTransform = Add<MeshRenderer>("Muzzle", model).transform;
+        (ai.lMask, ai.tochnost, ai.attackRange, ai.aiDamage) = (-1, 100, 3, 10);
+        go.SetActive(true);
+        return ai;
+    }
+
+    static AICController CarEnemy(Vector3 position, float yaw, GameObject parent = null)
+    {
+        GameObject go = Obj("Car", parent);
+        go.transform.position = position;
+        go.transform.rotation = Quaternion.Euler(0, yaw, 0);
+        go.AddComponent<Rigidbody>();
+        go.AddComponent<AudioSource>();
+        go.AddComponent<RCC_CarControllerV3>();
+        go.AddComponent<RCC_AICarController>();
+        GameObject smoke = Obj("SmokeParticle", go);
+        smoke.AddComponent<ParticleScaler>();
+        Obj("Fire", smoke);
+        Add<ParticleSystem>("Flash", Add<AudioSource>("AttackEffectTransform", go).gameObject);
+        Obj("ShootPoint", go, true).transform.localPosition = new Vector3(0, 1, 2);
+        Obj("Driver", Add<MeshRenderer>("Chassis", go).gameObject, true);
+        Add<WheelCollider>("Wheel", Obj("Wheel Colliders", go, true));
+        AICController ai = go.AddComponent<AICController>();
+        ai.lMask = -1;
+        go.SetActive(true);
+        return ai;
+    }
+
+    [Fact]
+    public void ArmedAndCarEnemiesShootScaleWithDifficultyDieForKillsAndTargetTheRolik()
+    {
+        MyGameSaver.CDifficulty = 2;
+        LevelScene level = Load();
+        MyGameSaver.PlayerMoney = 0;
+        BoxCollider truck = level.body.GetComponent<BoxCollider>();
+        (truck.isTrigger, truck.size, level.body.name) = (false, new Vector3(3, 3, 5), "body");
+        int h = level.health.currentHealth;
+        AICController car = CarEnemy(new Vector3(0, 0, -8), 180);
+        AIHController gunner = Gunner(new Vector3(0, 0, -26));
+        Assert.True(Engine.RunUntil(() => level.health.currentHealth == h - 3));
+        Engine.Run(1.5f);
+        Animator anim = gunner.GetComponentInChildren<Animator>();
+        Assert.True(gunner.transform.position.z > -23 && anim.GetInteger("a") == 3);
+        h = level.health.currentHealth;
+        anim.SendMessage("AAttack");
+        Assert.Equal(h - 15, level.health.currentHealth);
+        gunner.SendMessage("GetDamage", 149);
+        Assert.Equal((0, 0), (LevelScores.getK, MyGameSaver.PlayerMoney));
+        gunner.SendMessage("GetDamage", 1);
+        Assert.Equal((1, 50, "+ 50$"), (LevelScores.getK, MyGameSaver.PlayerMoney, level.menu.textScores.text));
+
+        car.SendMessage("GetDamage", 36);
+        GameObject smoke = car.transform.Find("SmokeParticle").gameObject;
+        Assert.True(smoke.activeSelf && smoke.transform.GetChild(0).gameObject.activeSelf);
+        Assert.Equal(0.973f, smoke.GetComponent<ParticleScaler>().particleScale, 3);
+        car.SendMessage("GetDamage", 1);
+        Engine.Run(2.6f);
+        Assert.Equal((2, 50), (LevelScores.getK, MyGameSaver.PlayerMoney));
+        Assert.True(!car.GetComponent<RCC_CarControllerV3>().enabled && !car.GetComponent<RCC_AICarController>().enabled);
+        Assert.True(!car.transform.Find("Chassis/Driver") && car.GetComponentInChildren<WheelCollider>().GetComponent<BoxCollider>());
+        Assert.True(!gunner.GetComponent<Rigidbody>() && !gunner.GetComponent<CapsuleCollider>().enabled);
+        Camera.main.transform.Rotate(0, 180, 0);
+        Engine.Run(1f);
+        Assert.True(!car && !gunner);
+
+        GameObject rolik = Obj("Rolik");
+        rolik.transform.position = new Vector3(50, 0, 50);
+        rolik.AddComponent<BoxCollider>().size = new Vector3(2, 4, 2);
+        gunner = Gunner(new Vector3(50, 0, 20), rolik);
+        car = CarEnemy(new Vector3(50, 0, 40), 0, rolik);
+        rolik.SetActive(true);
+        // The enemies have started on the player; the rolik then hands them itself as target.
+        Engine.Frame();
+        rolik.AddComponent<RolikScript>();
+        Engine.Run(0.6f);
+        h = level.health.currentHealth;
+        gunner.GetComponentInChildren<Animator>().SendMessage("AAttack");
+        Assert.Equal((rolik, h), (gunner.aiTarget, level.health.currentHealth));
+        Assert.True(car.transform.Find("AttackEffectTransform").GetComponent<AudioSource>().isPlaying);
+        Clean();
+    }
+
     static T Pickup<T>(string name) where T : Component
     {
         GameObject go = Obj(name);

@@ -23,6 +23,13 @@ public class WorldTests : TestBase
         ScreanMarker marker = Add<ScreanMarker>("ScreenMarker");
         marker.gt = label;
         marker.SetMarker(Obj("Target", null, true).transform);
+        TruckWheel tyre = Add<TruckWheel>("TruckWheel");
+        tyre.wTransform = level.car.transform;
+        level.car.AddComponent<CoMScript>().com = Vector3.down;
+        var skid = Add<UnityStandardAssets.Vehicles.Car.SkidTrail>("Skid", Obj("Skids", Obj("Tyre", null, true), true));
+        skid.m_PersistTime = 1;
+        MissionTest list = Button("MissionTest").gameObject.AddComponent<MissionTest>();
+        list.goGameObject = Obj("MissionList");
         trigger.SetActive(true);
 
         level.Enter(trigger);
@@ -42,11 +49,16 @@ public class WorldTests : TestBase
         Assert.Equal(level.car.transform.position, shadow.transform.position);
         Assert.Equal(new Vector3(0, 30, 0), shadow.transform.eulerAngles);
         Assert.Equal("50 m", GameObject.Find("Distance(Clone)").GetComponent<GUIText>().text);
+        Assert.Equal((level.car.transform.rotation, Vector3.down), (tyre.transform.rotation, level.car.GetComponent<Rigidbody>().centerOfMass));
+        Click(list);
+        Assert.True(skid && list.goGameObject.activeSelf);
+        skid.transform.parent.SetParent(null);
         trigger.SendMessage("OnTriggerExit", level.body.GetComponent<Collider>());
         level.car.transform.position = new Vector3(0, 0, -5);
         Engine.Run(1.2f);
         Assert.InRange(door.transform.position.x, -0.21f, 0.01f);
         Assert.Null(GameObject.Find("Distance(Clone)"));
+        Assert.False(skid);
         CombatTests.Clean();
     }
 
@@ -65,18 +77,23 @@ public class WorldTests : TestBase
     {
         LevelScene level = CombatTests.Load(0, (1, MissionBase.MissionType.Time), (15, MissionBase.MissionType.Time));
         MyGameSaver.PlayerMoney = 0;
+        int b = 0;
         Tools();
+        DebugScript.debugEvent.AddListener(() => b++);
         Input.SetKeyUp(KeyCode.I);
+        Input.SetKeyUp(KeyCode.B);
         GUI.Click("Add50000");
         Engine.Frame();
-        Assert.Equal((1f, 0), (Time.timeScale, MyGameSaver.PlayerMoney));
+        Assert.Equal((1f, 0, 0), (Time.timeScale, MyGameSaver.PlayerMoney, b));
         Assert.Null(GameObject.Find("TestAdd"));
 
         DebugScript.enableTestBtn = true;
         Tools();
+        DebugScript.debugEvent.AddListener(() => b++);
         Input.SetKeyUp(KeyCode.I);
+        Input.SetKeyUp(KeyCode.B);
         Engine.Frame();
-        Assert.Equal(2f, Time.timeScale);
+        Assert.Equal((2f, 1), (Time.timeScale, b));
         Input.SetKeyUp(KeyCode.U);
         GameObject mission15 = level.MissionById(15).gameObject;
         Click(GameObject.Find("TestUnlock"));

@@ -74,6 +74,7 @@ namespace UnityEngine
             GUI.clicks.Clear();
             Resources.cache.Clear();
             PlayerPrefs.Reload();
+            Random.InitState(1);
             SceneManager.Reset();
             Application.platform = RuntimePlatform.LinuxPlayer;
             Application.systemLanguage = SystemLanguage.English;
