@@ -8,7 +8,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
-    public enum ForceMode { Force, Impulse }
 
     public class Rigidbody : Component
     {
@@ -17,17 +16,13 @@ namespace UnityEngine
         public bool freezeRotation;
         public RigidbodyConstraints constraints;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            velocity += force / mass * (mode == ForceMode.Force ? Time.fixedDeltaTime : 1);
-        }
+        /// <summary>A force over one physics step.</summary>
+        public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
     }
 
     public struct Bounds
     {
         public Vector3 min, max;
-        public Vector3 center { get { return (min + max) / 2; } }
-
         public Vector3 ClosestPoint(Vector3 p)
         {
             return new Vector3(Mathf.Clamp(p.x, min.x, max.x), Mathf.Clamp(p.y, min.y, max.y), Mathf.Clamp(p.z, min.z, max.z));

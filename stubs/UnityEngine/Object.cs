@@ -20,8 +20,6 @@ namespace UnityEngine
 
         internal virtual bool dead { get { return destroyed; } }
 
-        public int GetInstanceID() { return id; }
-
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public override bool Equals(object o) { return o is Object other ? this == other : o == null && dead; }
@@ -43,8 +41,6 @@ namespace UnityEngine
         {
             if (obj) Engine.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
         }
-
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -94,11 +90,6 @@ namespace UnityEngine
             Engine.Sync(this);
         }
 
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (Type t in types) AddComponent(t);
-        }
-
         public Transform transform { get { return transformValue; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return activeSelfValue; } }
@@ -132,10 +123,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
-
-        public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-
-        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
@@ -196,8 +183,6 @@ namespace UnityEngine
         {
             return Engine.SceneObjects().Where(g => g.tag == tag).ToArray();
         }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -216,8 +201,6 @@ namespace UnityEngine
 
         public bool CompareTag(string t) { return owner.tag == t; }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
@@ -256,39 +239,25 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Invocation(this, methodName, Time.time + time, repeatRate));
         }
 
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this)); }
-
-        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName); }
-
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => ReferenceEquals(i.target, this) && i.method == methodName); }
-
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = Engine.FindMessage(GetType(), methodName, null);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null), methodName);
+            return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
-
-        Coroutine StartCoroutine(IEnumerator routine, string methodName)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!owner.lifeActive)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = this, methodName = methodName };
+            var c = new Coroutine { owner = this };
             c.stack.Push(routine);
             Engine.coroutines.Add(c);
             Engine.Step(c);
             return c;
         }
-
-        public void StopCoroutine(string methodName) { Engine.coroutines.RemoveAll(c => ReferenceEquals(c.owner, this) && c.methodName == methodName); }
-
-        public void StopCoroutine(Coroutine routine) { Engine.coroutines.Remove(routine); }
-
-        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => ReferenceEquals(c.owner, this)); }
     }
 
     public class YieldInstruction { }
@@ -296,7 +265,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal string methodName;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal Func<bool> waiting;
         internal int frame;

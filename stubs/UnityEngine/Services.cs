@@ -17,8 +17,6 @@ namespace UnityEngine
         public static float timeScale = 1f, fixedDeltaTime = 0.02f;
         public static int frameCount;
 
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-
         internal static void Advance(float step)
         {
             frameCount++;
