@@ -49,7 +49,7 @@ public class BochkaScript : MonoBehaviour
 
         booModel.SetActive(false);
         booParticle.SetActive(true);
-        Collider[] cols = Physics.OverlapSphere(transform.position, 10f);
+        Collider[] cols = Physics.OverlapSphere(transform.position, damageRadius);
         foreach (Collider col in cols)
         {
             if (col.CompareTag("Player"))

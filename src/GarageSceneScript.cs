@@ -76,7 +76,7 @@ public class GarageSceneScript : GarageSceneScriptBase
 
 		// Cars show the installed (selected) levels, not the highest bought ones.
 		for (int j = 0; j < 5; j++) {
-			for (int k = 0; k < 4; k++) {
+			for (int k = 0; k < 5; k++) {
 				carsList[j].carObject.GetComponent<GarageUpgradeScript>().SetUpgredeLevel(k, carSelectedInfoList[j].cu[k]);
 			}
 		}
@@ -458,8 +458,8 @@ public class GarageSceneScript : GarageSceneScriptBase
     }
 
     /// <summary>
-    /// Click handlers and labels are set up only the first time, so repeat openings don't add the
-    /// handler again. The labels keep the text of the weapon first opened.
+    /// Click handlers are added only the first time, so repeat openings don't add the handler
+    /// again. The labels show the weapon opened.
     /// </summary>
     bool setWuaaaa;
 	public void BtnWeaponUpgrade()
@@ -471,10 +471,10 @@ public class GarageSceneScript : GarageSceneScriptBase
 			if (!setWuaaaa)
 			{
 				p.wuGameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate(BtnCWUpgrade));
+			}
                 p.wudescrGameObject.GetComponent<UILabel>().text = gs.GetWText(cUpgradeLevel, i - 1)[1];
                 p.wudescrGameObject.transform.GetChild(0).GetComponent<UILabel>().text = gs.GetWText(cUpgradeLevel, i - 1)[2];
                 p.priceGameObject.GetComponent<UILabel>().text = "$" + gs.upgradesWList[cUpgradeLevel].GetUItem(i).uLevelPrice;
-			}
 
 			// Tiers up to the owned tier show as installed. Only the next tier can be bought;
 			// later ones are disabled and marked locked.

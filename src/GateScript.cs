@@ -31,7 +31,7 @@ public class GateScript : MonoBehaviour
                 // Direction comes from speed; x only caps the distance.
                 if (cLenght < Mathf.Abs(x))
                 {
-                    cLenght += Time.deltaTime * speed;
+                    cLenght += Time.deltaTime * Mathf.Abs(speed);
                     gTransform.Translate(speed * Time.deltaTime, 0, 0);
                 }
             }
@@ -39,7 +39,7 @@ public class GateScript : MonoBehaviour
             {
                 if (cLenght > 0)
                 {
-                    cLenght += Time.deltaTime * -speed;
+                    cLenght -= Time.deltaTime * Mathf.Abs(speed);
                     gTransform.Translate(-speed * Time.deltaTime, 0, 0);
                 }
             }

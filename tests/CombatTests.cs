@@ -295,6 +295,7 @@ public class CombatTests : TestBase
     [Fact]
     public void PlayerHealthSmokesPicksUpBuysAtStationsAndDiesToWastedOrMissionFailed()
     {
+        MyGameSaver.SaveWeaponUpgrade(0, 4, 2);
         LevelScene level = Load(4);
         PlayerHealth health = level.health;
         health.smokeParticle = Obj("Smoke", level.car);
@@ -314,7 +315,7 @@ public class CombatTests : TestBase
         level.Enter(Pickup<BoxAmmoScript>("AmmoBox").gameObject);
         Engine.Run(0.1f);
         Assert.True(!box && GameObject.Find("Effect") && !health.smokeParticle.activeSelf);
-        Assert.Equal(("60", "71"), (level.menu.textHealth.text, level.menu.textBullets.text));
+        Assert.Equal(("60", "85"), (level.menu.textHealth.text, level.menu.textBullets.text));
 
         MyGameSaver.PlayerMoney = 50;
         level.Enter(Pickup<AmmoHealthStation>("AmmoStation").gameObject);
@@ -330,6 +331,13 @@ public class CombatTests : TestBase
         Engine.Run(0.3f);
         Assert.Equal((100, 400, 1f), (health.currentHealth, MyGameSaver.LoadCMoney(), Time.timeScale));
         Assert.False(level.panels["PanelRPoint"].activeSelf);
+        BochkaScript near = Barrel(level.car.transform.position + new Vector3(8, 0, 0), Vector3.one);
+        near.damageRadius = 5;
+        near.GetDamage(10);
+        Assert.Equal(100, health.currentHealth);
+        Press(level.fire.gameObject, true);
+        Engine.Run(0.2f);
+        Press(level.fire.gameObject, false);
 
         level.car.transform.position = new Vector3(30, 0, 30);
         health.ApplyDamage(30);
@@ -341,6 +349,7 @@ public class CombatTests : TestBase
         Click(level.buttons["BtnWStart"]);
         Engine.Run(1.1f);
         Assert.Equal(level.startPoint.position, level.car.transform.position);
+        Assert.Equal(new[] { 85, 85 }, Object.FindObjectsOfType<WeaponController>().Select(w => w.bullets));
         Assert.Equal(("100", 400, 1f), (level.menu.textHealth.text, MyGameSaver.PlayerMoney, Time.timeScale));
         Assert.False(level.panels["PanelWasted"].activeSelf);
         level.manager.mStart = true;

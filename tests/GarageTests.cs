@@ -36,7 +36,7 @@ public class GarageTests : TestBase
             for (int t = 0; t < 5; t++) u.upgradesList.Add(new GarageUpgradeScript.UpgradesType { upgLevel = new List<GameObject>() });
             for (int w = 1; w <= 5; w++) cu.weaponList.Add(Add<Garage2Weapons>("Gun", Obj("W" + w, cu.gameObject)).transform.parent.gameObject);
             foreach (var parts in new[] { cu.engineList, cu.armorList, cu.bumperList, u.upgradesList[4].upgLevel })
-                for (int l = 0; l < 3; l++) parts.Add(Obj("L" + l, cu.gameObject));
+                for (int l = 0; l < 3; l++) parts.Add(Add<MeshRenderer>("L" + l, cu.gameObject, false).gameObject);
             car.SetActive(true);
         }
         GarageSceneScript g = Obj("Garage").AddComponent<GarageSceneScript>();
@@ -141,6 +141,7 @@ public class GarageTests : TestBase
         Assert.True(g.btnBuyUpgrade.isEnabled && !g.spriteLocked.activeSelf);
         Assert.Equal("$5", Caption(g.btnBuyUpgrade));
         Assert.True(engine[0].activeSelf);
+        Assert.Equal("MK/MKGlow/Mobile/Diffuse", engine[0].GetComponent<MeshRenderer>().materials[0].shader.name);
         Click(g.btnR);
         Assert.True(!g.btnBuyUpgrade.isEnabled && g.spriteLocked.activeSelf);
         Assert.True(engine[1].activeSelf && !engine[0].activeSelf);
@@ -158,6 +159,18 @@ public class GarageTests : TestBase
         Assert.True(g.sProgressBar.value > bar);
         Click(g.btnR);
         Assert.True(g.btnBuyUpgrade.isEnabled && !g.spriteLocked.activeSelf);
+
+        Click(g.btnBack);
+        Click(g.btnL);
+        Click(g.btnL);
+        Click(g.btnContinue);
+        Click(g.btnBuyUpgrade);
+        Assert.Equal(0, MyGameSaver.GetSelectedCar(0).cu[4]);
+        Engine.sceneBuilder = scene => Garage();
+        MyLevelLoader.LoadLevel("GarageScene");
+        LoadsScene("GarageScene");
+        Engine.Run(0.1f);
+        Assert.True(GameObject.Find("car1").GetComponent<GarageUpgradeScript>().upgradesList[4].upgLevel[0].activeSelf);
         Assert.Empty(Engine.errors);
     }
 
@@ -167,7 +180,11 @@ public class GarageTests : TestBase
         PlayerPrefs.SetString("car0", "True");
         GarageSceneScript g = Garage();
         Engine.Run(0.1f);
-        string[] texts = UnityEngine.Object.FindObjectOfType<GarageScript>().wDescription;
+        GarageScript data = UnityEngine.Object.FindObjectOfType<GarageScript>();
+        string[] texts = data.wDescription;
+        data.uW5.L1.uLevelPrice = 200;
+        data.uW3.L1.uLevelPrice = 150;
+        data.uW3.L2.uLevelPrice = 300;
         Click(g.btnUpgrade);
         Engine.Run(0.5f);
         Click(g.btnContinue);
@@ -187,6 +204,9 @@ public class GarageTests : TestBase
         Assert.Equal(9200, MyGameSaver.PlayerMoney);
         Assert.Equal(-1, MyGameSaver.LoadWeaponUpgrade(0, 2));
         Assert.Equal(4, MyGameSaver.GetSelectedCar(0).cu[0]);
+        Click(g.btnUpgradeWeapon);
+        Assert.Equal("$200", g.wuList[0].priceGameObject.GetComponent<UILabel>().text);
+        Click(g.btnBack);
         Click(g.btnL);
         Assert.True(g.btnInstall.gameObject.activeSelf);
         Click(g.btnInstall);
@@ -197,11 +217,12 @@ public class GarageTests : TestBase
         Engine.Run(0.1f);
         Assert.True(g.wuPanel.activeSelf);
         Assert.True(!g.wuList[1].wuGameObject.GetComponent<UIButton>().isEnabled && g.wuList[1].wuLockedGameObject.activeSelf);
+        Assert.Equal(new[] { "$150", "$300", "$5" }, g.wuList.Select(t => t.priceGameObject.GetComponent<UILabel>().text));
         foreach (var tier in g.wuList)
             Click(tier.wuGameObject);
         Engine.Run(0.1f);
         Assert.Equal(2, MyGameSaver.LoadWeaponUpgrade(0, 2));
-        Assert.Equal(9185, MyGameSaver.PlayerMoney);
+        Assert.Equal(8745, MyGameSaver.PlayerMoney);
         Assert.All(g.wuList, tier => Assert.True(tier.instGameObject.activeSelf));
         Transform gun = Parts(1).weaponList[2].transform.Find("Gun");
         Assert.Equal(1, gun.childCount);
@@ -241,7 +262,8 @@ public class GarageTests : TestBase
         Assert.True(s.levelTitles[1].activeSelf && !s.levelTitles[0].activeSelf);
         Assert.True(s.btnStart.gameObject.activeSelf && !s.btnLock.gameObject.activeSelf);
         Click(s.btnStart);
-        LoadsScene("Level_2");
+        LoadsScene("ComixScene");
+        Assert.Equal(1, MyLevelLoader.comixLevel);
 
         Click(LevelSelect().btnBack);
         LoadsScene("GarageScene");
@@ -260,7 +282,7 @@ public class GarageTests : TestBase
         Click(s.btnR);
         Assert.True(s.levelTitles[0].activeSelf && s.btnStart.gameObject.activeSelf && !s.btnLock.gameObject.activeSelf);
         Click(s.btnStart);
-        LoadsScene("Level_1");
+        LoadsScene("ComixScene");
         Assert.Empty(Engine.errors);
     }
 }

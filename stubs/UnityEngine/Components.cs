@@ -29,7 +29,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>An axis-aligned box around the collider, in world space.</summary>
+    /// <summary>An axis-aligned box around the collider's turned box, in world space.</summary>
     public class Collider : Component
     {
         public bool enabled = true;
@@ -43,9 +43,14 @@ namespace UnityEngine
         {
             get
             {
-                Vector3 c = transform.TransformPoint(localCenter), s = Vector3.Scale(transform.lossyScale, localSize) / 2;
-                s = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
-                return new Bounds { min = c - s, max = c + s };
+                Vector3 min = Vector3.one * float.MaxValue, max = -min;
+                for (int i = 0; i < 8; i++)
+                {
+                    Vector3 p = transform.TransformPoint(localCenter + Vector3.Scale(localSize / 2, new Vector3(i % 2 * 2 - 1, i / 2 % 2 * 2 - 1, i / 4 * 2 - 1)));
+                    min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+                    max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+                }
+                return new Bounds { min = min, max = max };
             }
         }
 
@@ -178,12 +183,13 @@ namespace UnityEngine
         public int pixelHeight { get { return Screen.height; } }
         public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
 
-        /// <summary>Perspective projection: x and y from 0 to 1 across the view, z the depth in front of the camera.</summary>
+        /// <summary>Perspective projection: x and y from 0 to 1 across the view, z the depth in front of the camera;
+        /// a point behind the camera comes out mirrored.</summary>
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
             Vector3 l = transform.InverseTransformDirection(p - transform.position);
-            float h = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2) * Math.Abs(l.z), w = h * pixelWidth / pixelHeight;
-            if (h < 1e-6f) return new Vector3(0.5f, 0.5f, l.z);
+            float h = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2) * l.z, w = h * pixelWidth / pixelHeight;
+            if (Math.Abs(h) < 1e-6f) return new Vector3(0.5f, 0.5f, l.z);
             return new Vector3(0.5f + l.x / w / 2, 0.5f + l.y / h / 2, l.z);
         }
 

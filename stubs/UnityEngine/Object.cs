@@ -138,9 +138,9 @@ namespace UnityEngine
 
         static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
         {
-            if (!includeInactive && !go.activeInHierarchy) return;
             found.AddRange(go.components.OfType<T>());
-            foreach (Transform child in go.transform) Collect(child.gameObject, includeInactive, found);
+            foreach (Transform child in go.transform)
+                if (includeInactive || child.gameObject.activeSelf) Collect(child.gameObject, includeInactive, found);
         }
 
         public T GetComponentInParent<T>()
@@ -155,6 +155,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
+            if (!activeInHierarchy) return;
             bool received = false;
             foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToArray())
             {
