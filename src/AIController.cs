@@ -127,6 +127,7 @@ public class AIController : AICControllerBase
             return;
         }
         Awake1();
+        distance = Vector3.Distance(aiTransform.position, targetTransform.position);
         SetAI();
         firstStart = false;
         SetDef();

@@ -83,6 +83,7 @@ public class AIHController : AICControllerBase {
     private void Start()
     {
         Awake1();
+        distance = Vector3.Distance(aiTransform.position, targetTransform.position);
         SetAnim();
 
         SetSpeed(aiSpeed);
@@ -129,10 +130,9 @@ public class AIHController : AICControllerBase {
         if (distance <= attackRange)
         {
             // The line is aimed one unit above the target's pivot; an attack is allowed only if
-            // the first thing hit is tagged TruckBody.
-            Physics.Linecast(aiTransform.position, targetTransform.position + Vector3.up, out hit, lMask);
-
-            canAttack = hit.collider.CompareTag("TruckBody");
+            // it hits something and the first thing hit is tagged TruckBody.
+            canAttack = Physics.Linecast(aiTransform.position, targetTransform.position + Vector3.up, out hit, lMask)
+                && hit.collider.CompareTag("TruckBody");
         }
         else
         {
@@ -246,9 +246,9 @@ public class AIHController : AICControllerBase {
 
         QuickPool.PoolsManager.Spawn("PistolMuzzleFire", attackEffectTransform.position, attackEffectTransform.rotation);
 
-        // The shot hits only if the random roll passes, the line reaches a collider and no stagger
-        // is active; the muzzle flash plays regardless.
-        if ((Random.Range(0, 100) <= tochnost) && Physics.Linecast(aiTransform.position, targetTransform.position + Vector3.up, out hit, lMask) && (getDamage == false))
+        // The shot hits only if the random roll passes, the line first reaches the truck body and
+        // no stagger is active; the muzzle flash plays regardless.
+        if ((Random.Range(0, 100) <= tochnost) && Physics.Linecast(aiTransform.position, targetTransform.position + Vector3.up, out hit, lMask) && hit.collider.CompareTag("TruckBody") && (getDamage == false))
         {
             a = Quaternion.FromToRotation(Vector3.up, hit.normal);
             // The impact effect is nudged along the normal to keep it off the surface.

@@ -14,6 +14,7 @@ public class AIHSounds : MonoBehaviour
 
     AudioSource a;
     bool startDamageSound;
+    bool ownDetectSound;
     /// <summary>
     /// Static, so the detect cry is shared by every armed enemy and can play at most once per 10
     /// seconds.
@@ -24,6 +25,15 @@ public class AIHSounds : MonoBehaviour
     {
         a = gameObject.GetComponent<AudioSource>();
 
+    }
+
+    /// <summary>
+    /// An enemy disabled or destroyed during its detect cry's 10 seconds frees the cry for the others.
+    /// </summary>
+    void OnDisable()
+    {
+        if (ownDetectSound)
+            startDetectSound = ownDetectSound = false;
     }
 
     public void MoveSound()
@@ -71,17 +81,18 @@ public class AIHSounds : MonoBehaviour
 
     public IEnumerator StartDetectSound()
     {
-        startDetectSound = true;
+        startDetectSound = ownDetectSound = true;
         int i = Random.Range(0, detectSound.Length);
         // Plays on its own object so the sound is independent of this enemy's AudioSource; the
-        // object is never destroyed.
+        // object is destroyed after the 10 seconds.
         AudioSource aa = new GameObject().AddComponent<AudioSource>();
+        Destroy(aa.gameObject, 10);
         aa.transform.position = gameObject.transform.position;
         aa.rolloffMode = AudioRolloffMode.Linear;
         aa.spatialBlend = 0.25f;
         aa.maxDistance = 50f;
         aa.PlayOneShot(detectSound[i]);
         yield return new WaitForSeconds(10);
-        startDetectSound = false;
+        startDetectSound = ownDetectSound = false;
     }
 }

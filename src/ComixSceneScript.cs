@@ -60,9 +60,10 @@ public class ComixSceneScript : MonoBehaviour
     {
 
         c += a;
-        // The last-page check comes first, so a one-page comic never hides the left button.
+        // The last-page check comes first; the left button shows there unless it is also page 0.
         if (c==(comixPages.Count-1))
         {
+            btnL.gameObject.SetActive(c != 0);
             btnR.gameObject.SetActive(false);
             btnStart.gameObject.SetActive(true) ;
             btnSkip.gameObject.SetActive(false);
@@ -70,6 +71,9 @@ public class ComixSceneScript : MonoBehaviour
        else if (c == 0)
         {
             btnL.gameObject.SetActive(false);
+            btnR.gameObject.SetActive(true);
+            btnStart.gameObject.SetActive(false);
+            btnSkip.gameObject.SetActive(true);
         }
        else
         {

@@ -181,6 +181,7 @@ public class DebugScript : MonoBehaviour
                 FindObjectOfType<WeaponController>().bullets = 1;
                 FindObjectOfType<WeaponController>().AddAmmo(0);
                 FindObjectOfType<WeaponController>().unlimW = true;
+                unlimH = true;
             }
 
         if (!add5)

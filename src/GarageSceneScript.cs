@@ -188,6 +188,8 @@ public class GarageSceneScript : GarageSceneScriptBase
 
 			if (cUpgradeLevel < 0)
 				cUpgradeLevel = 0;
+			// WSort shows the weapon at cWeaponSort, so it is put on the one opened.
+			cWeaponSort = System.Array.IndexOf(new[] { 4, 0, 1, 3, 2 }, cUpgradeLevel);
 		}
 
 
@@ -434,13 +436,15 @@ public class GarageSceneScript : GarageSceneScriptBase
 	}
 
 	/// <summary>
-	/// Runs from HidePanel: the panel is deactivated after its 0.25 s fade, using the last panel
-	/// stored in p1.
+	/// Runs from HidePanel: the panel stored in p1 is deactivated after its 0.25 s fade, unless
+	/// it has been shown again meanwhile.
 	/// </summary>
 	public IEnumerator StartHidePanel()
 	{
+		GameObject p = p1;
 		yield return new WaitForSeconds(0.25f);
-		p1.SetActive(false);
+		if (p.GetComponent<TweenAlpha>().to == 0)
+			p.SetActive(false);
 	}
 
 	public void StoreRefresh()

@@ -125,8 +125,9 @@ public abstract class GarageSceneScriptBase : MonoBehaviour
 	public void ShowPanel(GameObject p)
 	{
 		// A panel that is already visible is left as it is, so a running fade-in isn't restarted
-		// from alpha 0.
-		if (p.activeInHierarchy)
+		// from alpha 0; one still fading out is faded in again.
+		TweenAlpha fade = p.GetComponent<TweenAlpha>();
+		if (p.activeInHierarchy && !(fade && fade.to == 0))
 		{
 			return;
 		}
@@ -138,8 +139,7 @@ public abstract class GarageSceneScriptBase : MonoBehaviour
 	public void HidePanel(GameObject p)
 	{
 		TweenAlpha.Begin(p, 0.25f, 0);
-		// Only one panel can be pending at a time. Hiding a second one within 0.25 s means the
-		// first is never deactivated.
+		// StartHidePanel takes the panel from p1 before its wait, so several can be pending.
 		p1 = p;
 		StartCoroutine("StartHidePanel");
 	}

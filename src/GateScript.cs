@@ -70,10 +70,10 @@ public class GateScript : MonoBehaviour
         if (asource.isPlaying)
         {
             // Pausing then playing resumes from the current position. Pitch -1 on close plays the
-            // sound backwards, and the pitch is only changed when the sound is already playing.
+            // sound backwards; opening always plays it forwards.
             asource.Pause();
-            asource.pitch = 1;
         }
+        asource.pitch = 1;
         asource.Play();
     }
 

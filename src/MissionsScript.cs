@@ -161,11 +161,11 @@ public class MissionsScript : MissionBase {
             if (!doneMission)
             {
                 // The timer re-invokes itself each second; once doneMission is set, the chain
-                // stops at the next tick.
+                // stops at the next tick, which fails nothing.
                 Invoke("StartTimer", 1f);
             }
         }
-        else
+        else if (!doneMission)
         {
             FMission();
         }

@@ -23,14 +23,20 @@ public class MyGameMenu : MyGameMenuBase
     public UILabel textTimer;
     public GameObject goTimer;
 
+    bool handlersAdded;
     /// <summary>
-    /// Runs on every enable, so each enable adds another set of click handlers to the same buttons.
+    /// Runs on every enable; the click handlers are added on the first one only.
     /// </summary>
     void OnEnable()
     {
         // A fresh event drops listeners added earlier, so subscribers must re-add them after each
         // enable.
         onMStart = new UnityEvent();
+        if (handlersAdded)
+        {
+            return;
+        }
+        handlersAdded = true;
         foreach (var item in uiButton)
         {
             // The handler is looked up by the button's GameObject name, so each button must share

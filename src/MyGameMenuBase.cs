@@ -85,9 +85,9 @@ public abstract class MyGameMenuBase : MonoBehaviour
         {
             if (panel.name != s) continue;
 
-            // Only one panel is pending at a time: hiding a second within 0.25 s makes HideDelay
-            // turn off only the later one.
+            // Each hide queues its panel, and each HideDelay turns off the oldest pending one.
             myGameMenu.go = panel;
+            myGameMenu.hidePanels.Enqueue(panel);
             if (s == "PanelPause")
             {
                 TweenPosition.Begin(panel, 0.25f, pauseBgV3);
@@ -159,8 +159,9 @@ public abstract class MyGameMenuBase : MonoBehaviour
         labelT.text = LevelScores.getT + "";
     }
 
+    Queue<GameObject> hidePanels = new Queue<GameObject>();
     public void HideDelay()
     {
-        go.SetActive(false);
+        hidePanels.Dequeue().SetActive(false);
     }
 }

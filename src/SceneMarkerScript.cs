@@ -6,7 +6,7 @@ public class SceneMarkerScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // The first child spins endlessly, one turn per second.
-        LeanTween.rotateY(transform.GetChild(0).gameObject, 359, 1f).loopType = LeanTweenType.linear;
+        LeanTween.rotateY(transform.GetChild(0).gameObject, 359, 1f).loopType = LeanTweenType.clamp;
     }
 	
 	// Update is called once per frame

@@ -30,7 +30,7 @@ public class ScreanMarker : MonoBehaviour {
 	}
 	public void SteM() { 
 		
-		var player= PlayerHealth.instance.gameObject;
+		var player= PlayerHealth.instance;
 		// Retries every 0.5 s until a player exists.
 		if(!player) {Invoke("SteM",0.5f); return;}
 		var ar = Screen.width/ (float)Screen.height;

@@ -50,9 +50,10 @@ public class WeaponController : MonoBehaviour {
 	int wfx;
 
 	void OnEnable () {
-		// A new child is created on each enable, so toggling the weapon leaves extra
-		// fixedShootPoint objects under shootPoint.
-		fixedShootPoint = new GameObject ("fixedShootPoint").transform;
+		// The fixedShootPoint child and the shotgun's narrower aim are made on the first enable only.
+		bool firstEnable = !fixedShootPoint;
+		if (firstEnable)
+			fixedShootPoint = new GameObject ("fixedShootPoint").transform;
 		fixedShootPoint.parent = shootPoint;
 		// The muzzle sits 5 units behind shootPoint along its local z axis; all bullets and
 		// raycasts start from here.
@@ -101,7 +102,8 @@ public class WeaponController : MonoBehaviour {
 			wfx = 3;
             // The shotgun halves the SphereCast radius, for example 1 becomes 0.5, because its
             // seven pellets already spread wide.
-            bulletAim = bulletAim / 2;
+            if (firstEnable)
+                bulletAim = bulletAim / 2;
 		}
         
 		if (wb != null) {

@@ -4,7 +4,7 @@ using UnityEngine;
 public enum LeanTweenType
 {
     once,
-    linear,
+    clamp,
 }
 
 public static class LeanTween

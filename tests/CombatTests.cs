@@ -135,6 +135,9 @@ public class CombatTests : TestBase
         Press(level.fire.gameObject, true);
         Engine.Run(0.04f);
         Assert.Equal((50, 1000 - 7 * 15), (level.weapons[3].bullets, wall.health));
+        level.weapons[3].gameObject.SetActive(false);
+        level.weapons[3].gameObject.SetActive(true);
+        Assert.Equal(0.5f, level.weapons[3].bulletAim);
         Clean();
     }
 
@@ -183,6 +186,10 @@ public class CombatTests : TestBase
         // The camera now looks back, away from the origin.
         AISpawner.instance.spawnPointList.AddRange(new[] { new Vector3(0, 0, -100), Vector3.zero });
         Assert.Equal(Vector3.zero, AISpawner.instance.SpawnAI(prefab).transform.position);
+        // One placed beyond 50 m waits before it sets up.
+        AIController far = LevelTests.Zombie(new Vector3(0, 0, 200));
+        Engine.Run(0.1f);
+        Assert.False(far.setAI);
         Clean();
     }
 
@@ -263,7 +270,11 @@ public class CombatTests : TestBase
         Assert.True(!gunner.GetComponent<Rigidbody>() && !gunner.GetComponent<CapsuleCollider>().enabled);
         Camera.main.transform.Rotate(0, 180, 0);
         Engine.Run(1f);
-        Assert.True(!car && !gunner);
+        Assert.True(!car && !gunner && !AIHSounds.startDetectSound);
+        // A line to the target that meets nothing allows no attack.
+        Gunner(level.car.transform.position + new Vector3(2, 0, 0)).lMask = 0;
+        Engine.Run(0.2f);
+        Clean();
 
         GameObject rolik = Obj("Rolik");
         rolik.transform.position = new Vector3(50, 0, 50);

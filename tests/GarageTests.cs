@@ -164,6 +164,9 @@ public class GarageTests : TestBase
         Click(g.btnL);
         Click(g.btnL);
         Click(g.btnContinue);
+        Engine.Run(0.5f);
+        // The level panel, shown again while still fading out, stays.
+        Assert.True(g.panelU.activeSelf && !g.panelUpgrade.activeSelf);
         Click(g.btnBuyUpgrade);
         Assert.Equal(0, MyGameSaver.GetSelectedCar(0).cu[4]);
         Engine.sceneBuilder = scene => Garage();
@@ -185,17 +188,18 @@ public class GarageTests : TestBase
         data.uW5.L1.uLevelPrice = 200;
         data.uW3.L1.uLevelPrice = 150;
         data.uW3.L2.uLevelPrice = 300;
+        // Both panels hidden at once are turned off; weapons open on the installed one (none: 0).
         Click(g.btnUpgrade);
-        Engine.Run(0.5f);
         Click(g.btnContinue);
         Engine.Run(0.5f);
+        Assert.False(g.panelStart.activeSelf || g.panelUpgrade.activeSelf);
         var order = new List<int> { Array.IndexOf(texts, g.cTitleDescription.text) };
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 3; i++)
         {
             Click(g.btnR);
             order.Add(Array.IndexOf(texts, g.cTitleDescription.text));
         }
-        Assert.Equal(new[] { 4, 0, 1, 3, 2 }, order);
+        Assert.Equal(new[] { 0, 1, 3, 2 }, order);
 
         Assert.Equal("$300", Caption(g.btnBuyWeapon));
         Click(g.btnBuyWeapon);

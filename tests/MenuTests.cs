@@ -203,8 +203,8 @@ public class MenuTests : TestBase
         Assert.Empty(Engine.errors);
     }
 
-    /// <summary>A comic scene whose second comic has three pages, one text each, and leads to Level_2.</summary>
-    static ComixSceneScript Comic()
+    /// <summary>A comic scene whose second comic has three pages (or the given count), one text each, and leads to Level_2.</summary>
+    static ComixSceneScript Comic(int pages = 3)
     {
         GameObject go = Obj("Comix");
         go.AddComponent<AudioSource>();
@@ -217,7 +217,7 @@ public class MenuTests : TestBase
         c.comixSprite = Add<UITexture>("Page", go);
         GameObject texts = Obj("Texts", go);
         var comic = new ComixSceneScript.Comix { comixPagesPanel = texts, comixMusicClip = new AudioClip(), levelLoad = "Level_2" };
-        comic.comixPagesList = Enumerable.Range(0, 3).Select(i => { Obj("Text" + i, texts, true); return new Texture(); }).ToList();
+        comic.comixPagesList = Enumerable.Range(0, pages).Select(i => { Obj("Text" + i, texts, true); return new Texture(); }).ToList();
         c.comixList = new List<ComixSceneScript.Comix> { new ComixSceneScript.Comix(), comic };
         go.SetActive(true);
         return c;
@@ -259,6 +259,11 @@ public class MenuTests : TestBase
         Click(c.btnSkip);
         LoadsScene("GarageScene");
         Assert.False(MyLevelLoader.comixLevelGarage);
+
+        // A one-page comic offers Start alone.
+        c = Comic(1);
+        Engine.Run(0.1f);
+        Assert.True(c.btnStart.gameObject.activeSelf && !c.btnL.gameObject.activeSelf && !c.btnR.gameObject.activeSelf);
         Assert.Empty(Engine.errors);
     }
 

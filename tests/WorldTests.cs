@@ -79,6 +79,18 @@ public class WorldTests : TestBase
         Assert.Null(GameObject.Find("Distance(Clone)"));
         Assert.False(skid);
         CombatTests.Clean();
+
+        // A marker set before the player exists waits for it.
+        Engine.Reset();
+        marker = Add<ScreanMarker>("EarlyMarker");
+        marker.gt = label = Engine.Prefab(new GameObject("Early"));
+        label.AddComponent<GUIText>();
+        marker.SetMarker(Obj("EarlyTarget", null, true).transform);
+        Engine.Run(1f);
+        LevelScene.Start();
+        Engine.Run(1f);
+        Assert.True(GameObject.Find("Early(Clone)"));
+        CombatTests.Clean();
     }
 
     static void Tools()
