@@ -48,7 +48,7 @@ public class AISpawner : MonoBehaviour
             bool isInViewport = viewP.z > 0 && viewP.x > 0 && viewP.x < 1.1f && viewP.y > 0 && viewP.y < 1.1f;
             if (isInViewport == false)
             {
-                return Instantiate(spawnObject, v3, Quaternion.identity) as GameObject;
+                return Instantiate(spawnObject, v3, Quaternion.identity);
             }
         }
         return SpawnAINoSpawnObject(spawnObject);
@@ -63,7 +63,7 @@ public class AISpawner : MonoBehaviour
             bool isInViewport = viewP.z > 0 && viewP.x > 0 && viewP.x < 1.1f && viewP.y > 0 && viewP.y < 1.1f;
             if (isInViewport == false)
             {
-                return Instantiate(spawnObject, v3, Quaternion.identity) as GameObject;
+                return Instantiate(spawnObject, v3, Quaternion.identity);
             }
         }
         return SpawnAINoSpawnObject(spawnObject);
@@ -85,7 +85,7 @@ public class AISpawner : MonoBehaviour
             i++;
             if (i > 50)
             {
-                GameObject a = Instantiate(spawnObject, myTransform.position, myTransform.rotation) as GameObject;
+                GameObject a = Instantiate(spawnObject, myTransform.position, myTransform.rotation);
                 Debug.Log("!!!", a);
                 return a;
             }
@@ -105,7 +105,7 @@ public class AISpawner : MonoBehaviour
                 }
             }
         }
-        GameObject g = Instantiate(spawnObject, position, myTransform.rotation) as GameObject;
+        GameObject g = Instantiate(spawnObject, position, myTransform.rotation);
         return g;
     }
 

@@ -116,7 +116,7 @@ public class CarUpgrades : MonoBehaviour
             mGO.transform.localRotation = Quaternion.identity;
             mGO.transform.localScale = Vector3.one;
             wController.gameObject.transform.parent = mGO.transform;
-            GameObject go = (GameObject)Instantiate(mGO, mGO.transform.position, mGO.transform.rotation);
+            GameObject go = Instantiate(mGO, mGO.transform.position, mGO.transform.rotation);
             go.transform.parent = mGO.transform.parent;
             go.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
             go.transform.localScale = new Vector3(1, -1, 1);

@@ -36,7 +36,7 @@ public class GameLocalization : MonoBehaviour
         // during Instantiate.
         if (!cl)
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("GameLocalization"));
+            GameObject go = Instantiate(Resources.Load<GameObject>("GameLocalization"));
             cl = go.GetComponent<GameLocalization>();
         }
 

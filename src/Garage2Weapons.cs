@@ -36,7 +36,7 @@ public class Garage2Weapons : MonoBehaviour
         // Disabled before Instantiate so the copy of this component in the clone never runs Start
         // and doubles the weapon again.
         this.enabled = false;
-        GameObject go = (GameObject)Instantiate(g, g.transform.position, g.transform.rotation);
+        GameObject go = Instantiate(g, g.transform.position, g.transform.rotation);
         go.transform.parent = g.transform.parent;
         go.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
         go.transform.localScale = new Vector3(1, -1, 1);

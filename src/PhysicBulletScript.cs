@@ -27,7 +27,7 @@ public class PhysicBulletScript : MonoBehaviour {
         {
             // A bomb spawns its effect and applies splash damage, while a bullet with makeHit
             // deals damage only to what it struck; either way the projectile is destroyed.
-            GameObject fx = (GameObject)Instantiate(fxPrefab, transform.position, transform.rotation);
+            GameObject fx = Instantiate(fxPrefab, transform.position, transform.rotation);
             fx.transform.parent = null;
             MakeBoo();
         }
@@ -73,7 +73,7 @@ public class PhysicBulletScript : MonoBehaviour {
 		if (a.gameObject.tag == "Enemy") {
 			// A direct hit deals the midpoint of the AI range; 25 and 125 give 75.
 			a.gameObject.SendMessage("GetDamage", ((maxAiDamage + minAiDamage) / 2));
-			GameObject fx = (GameObject)Instantiate(fxPrefab, transform.position, transform.rotation);
+			GameObject fx = Instantiate(fxPrefab, transform.position, transform.rotation);
 			fx.transform.parent = null;
 		} else {
 			if (a.gameObject.tag == "Bochka") {
@@ -82,7 +82,7 @@ public class PhysicBulletScript : MonoBehaviour {
 			
 			// The metal effect is turned 90 degrees around Y from the bullet's own heading.
 			Quaternion fxRotation =  Quaternion.Euler(transform.rotation.eulerAngles + new Vector3(0f, 90f, 0f));
-			GameObject fx = (GameObject)Instantiate (fxMetalPrefab, transform.position, fxRotation);
+			GameObject fx = Instantiate (fxMetalPrefab, transform.position, fxRotation);
 			fx.transform.parent = null;
 		}
 	}

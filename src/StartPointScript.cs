@@ -10,7 +10,7 @@ public class StartPointScript : MonoBehaviour {
     /// </summary>
     public static Transform GetStartPoint () {
         StartPointScript ms = FindObjectOfType<StartPointScript> ();
-        if ((bool)ms) {
+        if (ms) {
             return ms.transform;
         } else {
             return null;

@@ -221,7 +221,7 @@ public class WeaponController : MonoBehaviour {
 		shootPoint.Rotate (0, -15, 0);
 		for (int i = 0; i < 3; i ++) {
 			shootPoint.Rotate (0, 7.5f, 0);
-			GameObject bullet = (GameObject)Instantiate (bulletPrefab, fixedShootPoint.position, fixedShootPoint.rotation);
+			GameObject bullet = Instantiate (bulletPrefab, fixedShootPoint.position, fixedShootPoint.rotation);
 			bullet.GetComponent<Rigidbody>().AddForce(fixedShootPoint.forward * bulletForce);
 			Destroy(bullet, 0.7f); // Destroy  after 0.7 seconds
 		}
@@ -229,7 +229,7 @@ public class WeaponController : MonoBehaviour {
 	}
 	
 	void CreatePhysicBullet () {
-		GameObject bullet = (GameObject)Instantiate(bulletPrefab, fixedShootPoint.position, fixedShootPoint.rotation);
+		GameObject bullet = Instantiate(bulletPrefab, fixedShootPoint.position, fixedShootPoint.rotation);
 		bullet.GetComponent<Rigidbody>().AddForce(fixedShootPoint.forward * bulletForce);
 	}
 	

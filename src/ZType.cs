@@ -40,7 +40,7 @@ public class ZType : MonoBehaviour
     public GameObject ActivateZ()
     {
         meActivate = true;
-        GameObject g = Instantiate(zList[UnityEngine.Random.Range(0, zList.Count)], transform.position, transform.rotation) as GameObject;
+        GameObject g = Instantiate(zList[UnityEngine.Random.Range(0, zList.Count)], transform.position, transform.rotation);
         gameObject.transform.parent = null;
         Destroy(gameObject);
         // The die listener attaches only if one was registered before activation.
