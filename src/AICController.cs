@@ -190,11 +190,11 @@ public class AICController : AICControllerBase
         yield return new WaitForSeconds(1.5f);
         gameObject.GetComponent<Rigidbody>().velocity = Vector3.zero;
         WheelCollider[] wc = aiTransform.Find("Wheel Colliders").GetComponentsInChildren<WheelCollider>();
-        foreach (var VARIABLE in wc)
+        foreach (var wheel in wc)
         {
-            VARIABLE.enabled = false;
+            wheel.enabled = false;
             // Boxes keep the wheels colliding after their WheelColliders are disabled.
-            VARIABLE.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.5f, 1, 1);
+            wheel.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.5f, 1, 1);
         }
         gameObject.GetComponent<AudioSource>().Stop();
         aiRenderer = aiTransform.Find("Chassis").gameObject.GetComponentInChildren<Renderer>();

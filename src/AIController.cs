@@ -69,7 +69,7 @@ public class AIController : AICControllerBase
     /// Runs from Start rather than Awake, so singletons such as MyGameManager and PlayerCar are set
     /// up before it reads them.
     /// </summary>
-    private void Awake1()
+    private void Init()
     {
         anim = GetComponentInChildren<Animator>();
         if (!anim.gameObject.GetComponent<AnimationEventScript>())
@@ -126,7 +126,7 @@ public class AIController : AICControllerBase
         {
             return;
         }
-        Awake1();
+        Init();
         distance = Vector3.Distance(aiTransform.position, targetTransform.position);
         SetAI();
         firstStart = false;

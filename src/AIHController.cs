@@ -62,7 +62,7 @@ public class AIHController : AICControllerBase {
     public int tochnost = 70;
     private Transform targetTransform;
 
-    void Awake1()
+    void Init()
     {
         anim = GetComponentInChildren<Animator>();
         anim.enabled = false;
@@ -82,7 +82,7 @@ public class AIHController : AICControllerBase {
 
     private void Start()
     {
-        Awake1();
+        Init();
         distance = Vector3.Distance(aiTransform.position, targetTransform.position);
         SetAnim();
 

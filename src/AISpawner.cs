@@ -135,11 +135,11 @@ public class AISpawner : MonoBehaviour
         //spawnObjectList
         foreach (Transform tt in spawnObjectList)
         {
-            float fff = Vector3.Distance(tt.position, playerTransform.position);
-            if (fff < f)
+            float distance = Vector3.Distance(tt.position, playerTransform.position);
+            if (distance < f)
             {
                 t = tt;
-                f = fff;
+                f = distance;
             }
         }
         return t;

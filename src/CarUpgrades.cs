@@ -23,61 +23,61 @@ public class CarUpgrades : MonoBehaviour
         int id = MyGameSaver.PlayerCCar;
         CarInfo cc = MyGameSaver.GetSelectedCar(id);
         // Slot 4 is read as the spikes level; a negative slot means nothing fitted.
-        int whash = cc.cu[0];
-        int ehash = cc.cu[1];
-        int ahash = cc.cu[2];
-        int bhash = cc.cu[3];
-        int shash = cc.cu[4];
+        int weapon = cc.cu[0];
+        int engine = cc.cu[1];
+        int armor = cc.cu[2];
+        int bumper = cc.cu[3];
+        int spikes = cc.cu[4];
         MyGameBalance.CarBalance carBalanse = myGameBalance.GetCarBalance(id);
         // Health and collision damage start from the car's base values, so the multipliers below
         // apply to those.
         playerHealth.health = carBalanse.startHealth;
         collisionDamadeScript.collisionDamage = carBalanse.startCollisionDamage;
-        if (whash >= 0)
+        if (weapon >= 0)
         {
-            weaponList[whash].SetActive(true);
+            weaponList[weapon].SetActive(true);
         }
         else
         {
             MyGameMenu.SetBullets(0);
         }
         //engine
-        if (ehash >= 0)
+        if (engine >= 0)
         {
             engineList[0].SetActive(true);
         }
-        if (ehash >= 1)
+        if (engine >= 1)
         {
             engineList[1].SetActive(true);
         }
-        if (ehash >= 2)
+        if (engine >= 2)
         {
             engineList[2].SetActive(true);
         }
 
         //armor cabine
-        if (ahash >= 0)
+        if (armor >= 0)
         {
-            armorList[ahash].SetActive(true);
+            armorList[armor].SetActive(true);
         }
         //armor bumper
-        if (bhash >= 0)
+        if (bumper >= 0)
         {
-            bumperList[bhash].SetActive(true);
+            bumperList[bumper].SetActive(true);
         }
         //get upgrated health
-        playerHealth.health = (int)(playerHealth.health * myGameBalance.armorUpgrade.armor[ahash + 1]);
-        playerHealth.health = (int)(playerHealth.health * myGameBalance.bumperUpgrade.armor[bhash + 1]);
+        playerHealth.health = (int)(playerHealth.health * myGameBalance.armorUpgrade.armor[armor + 1]);
+        playerHealth.health = (int)(playerHealth.health * myGameBalance.bumperUpgrade.armor[bumper + 1]);
         //spikes
-        collisionDamadeScript.collisionDamage *= myGameBalance.spikesUpgrade.collisionDamage[shash + 1];
+        collisionDamadeScript.collisionDamage *= myGameBalance.spikesUpgrade.collisionDamage[spikes + 1];
         //engine
-        if (ehash >= 0)
+        if (engine >= 0)
         {
             RCC_CarControllerV3 thisRCC = GetComponentInParent<RCC_CarControllerV3>();
-            // Each level adds another 10% of the current value; e.g. ehash 1 on maxspeed 200 adds
+            // Each level adds another 10% of the current value; e.g. engine 1 on maxspeed 200 adds
             // 40, giving 240.
-            thisRCC.maxspeed += ((thisRCC.maxspeed / 10f) * (ehash + 1));
-            thisRCC.engineTorque += ((thisRCC.engineTorque / 10f) * (ehash + 1));
+            thisRCC.maxspeed += ((thisRCC.maxspeed / 10f) * (engine + 1));
+            thisRCC.engineTorque += ((thisRCC.engineTorque / 10f) * (engine + 1));
         }
         playerHealth.MyStart();
     }
@@ -92,8 +92,8 @@ public class CarUpgrades : MonoBehaviour
     {
         MyGameBalance myGameBalance = FindObjectOfType<MyGameBalance>();
         int id = MyGameSaver.PlayerCCar;
-        int whash = MyGameSaver.GetSelectedCar(id).cu[0];
-        int level = MyGameSaver.LoadWeaponUpgrade(id,whash);
+        int weapon = MyGameSaver.GetSelectedCar(id).cu[0];
+        int level = MyGameSaver.LoadWeaponUpgrade(id,weapon);
         if (level >= 0)
         {
             // Levels are cumulative: 0 adds wL1PlusAmmo percent of bullets (50 bullets at 20 gives

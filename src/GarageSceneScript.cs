@@ -465,14 +465,14 @@ public class GarageSceneScript : GarageSceneScriptBase
     /// Click handlers are added only the first time, so repeat openings don't add the handler
     /// again. The labels show the weapon opened.
     /// </summary>
-    bool setWuaaaa;
+    bool wuHandlersAdded;
 	public void BtnWeaponUpgrade()
 	{
 		int i = 0;
 		foreach (WUStruct p in wuList)
 		{
 			p.wuGameObject.GetComponent<UIButton>().isEnabled = true;
-			if (!setWuaaaa)
+			if (!wuHandlersAdded)
 			{
 				p.wuGameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate(BtnCWUpgrade));
 			}
@@ -503,7 +503,7 @@ public class GarageSceneScript : GarageSceneScriptBase
 
             i++;
 		}
-		setWuaaaa = true;
+		wuHandlersAdded = true;
 		paneLabel.text = gs.upgrText + " " + gs.GetWText(cUpgradeLevel, i - 1)[0];
 		ShowPanel(wuPanel);
 		cTitle.gameObject.SetActive(true);

@@ -20,12 +20,12 @@ public class GarageScript : MonoBehaviour
     public int[] weaponPrice;
 
     [Header("Upgrades")]
-    public UpgrObf uEngine;
-    public UpgrObf uArmor;
-    public UpgrObf uBumper;
-    public UpgrObf uSpikes;
+    public UpgrObj uEngine;
+    public UpgrObj uArmor;
+    public UpgrObj uBumper;
+    public UpgrObj uSpikes;
     [HideInInspector]
-    public UpgrObf[] upgradesObjList;
+    public UpgrObj[] upgradesObjList;
 
     [Header("Weapon Description")]
     public int wDescription1id = 70;
@@ -38,13 +38,13 @@ public class GarageScript : MonoBehaviour
     public string[] wDescription;
 
     [Header("WeaponsUpgr")]
-    public UpgrObf uW1;
-    public UpgrObf uW2;
-    public UpgrObf uW3;
-    public UpgrObf uW4;
-    public UpgrObf uW5;
+    public UpgrObj uW1;
+    public UpgrObj uW2;
+    public UpgrObj uW3;
+    public UpgrObj uW4;
+    public UpgrObj uW5;
     [HideInInspector]
-    public UpgrObf[] upgradesWList;
+    public UpgrObj[] upgradesWList;
 
     [Header("CarUpgradeBar")]
     public float procentPerLevel = 10;
@@ -81,15 +81,15 @@ public class GarageScript : MonoBehaviour
         wDescription = new string[5] { GameLocalization.GetCL(wDescription1id), GameLocalization.GetCL(wDescription2id), GameLocalization.GetCL(wDescription3id), GameLocalization.GetCL(wDescription4id), GameLocalization.GetCL(wDescription5id) };
         // Cgl localizes in place and returns the same object. Category order engine, armor,
         // bumper, spikes matches index cu - 1 in the getters.
-        upgradesObjList = new UpgrObf[] { uEngine.Cgl(), uArmor.Cgl(), uBumper.Cgl(), uSpikes.Cgl() };
+        upgradesObjList = new UpgrObj[] { uEngine.Cgl(), uArmor.Cgl(), uBumper.Cgl(), uSpikes.Cgl() };
         carPrice = new int[5] { car1Price, car2Price, car3Price, car4Price, car5Price };
 
-        upgradesWList = new UpgrObf[] { uW1.Cgl(), uW2.Cgl(), uW3.Cgl(), uW4.Cgl(), uW5.Cgl() };
+        upgradesWList = new UpgrObj[] { uW1.Cgl(), uW2.Cgl(), uW3.Cgl(), uW4.Cgl(), uW5.Cgl() };
         carUpgradeBar = new CarUpgradeBar[] { car1UpgradeBar, car2UpgradeBar, car3UpgradeBar, car4UpgradeBar, car5UpgradeBar };
     }
 
     [Serializable]
-    public class UpgrObf
+    public class UpgrObj
     {
         [HideInInspector]
         public string upgradeName = string.Empty;
@@ -99,7 +99,7 @@ public class GarageScript : MonoBehaviour
         public UpgrItem L2;
         public UpgrItem L3;
 
-        public UpgrObf Cgl()
+        public UpgrObj Cgl()
         {
             upgradeName = GameLocalization.GetCL(upgradeNameId);
             L1.Cgl();

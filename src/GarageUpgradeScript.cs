@@ -10,16 +10,16 @@ public class GarageUpgradeScript : MonoBehaviour
 {
 
     GameObject go;
-    Shader md;
-    Shader g;
+    Shader diffuseShader;
+    Shader glowShader;
 
     public List<UpgradesType> upgradesList;
 
     public void OnEnable()
     {
         // Shader.Find returns null for shaders that are not included in the build.
-        md = Shader.Find("Mobile/Diffuse");
-        g = Shader.Find("MK/MKGlow/Mobile/Diffuse");
+        diffuseShader = Shader.Find("Mobile/Diffuse");
+        glowShader = Shader.Find("MK/MKGlow/Mobile/Diffuse");
     }
 
     /// <summary>
@@ -67,9 +67,9 @@ public class GarageUpgradeScript : MonoBehaviour
             foreach (Material m in r.materials)
             {
                 if (p)
-                    m.shader = g;
+                    m.shader = glowShader;
                 else
-                    m.shader = md;
+                    m.shader = diffuseShader;
             }
         }
         cgo.SetActive(p);

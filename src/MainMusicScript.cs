@@ -25,9 +25,9 @@ public class MainMusicScript : MonoBehaviour
         }
     }
 
-    private void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)
+    private void SceneManager_sceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        string sceneName = arg0.name;
+        string sceneName = scene.name;
         // A scene whose name contains "Level_" ends the menu music. Unsubscribing first stops the
         // handler from running on a destroyed object.
         if (sceneName.Contains("Level_"))

@@ -148,10 +148,10 @@ public class MyGameMenu : MyGameMenuBase
     {
         MyGameManager.instance.RestartMission();
         PlayerHealth.instance.RestartHealth();
-        var transform1 = MyGameManager.instance.currentMission.transform;
+        var missionTransform = MyGameManager.instance.currentMission.transform;
         // Respawns 14 units along the mission's local negative X, so the offset turns with the
         // mission's rotation.
-        Vector3 v = transform1.position + transform1.rotation*new Vector3(-14, 0, 0);
+        Vector3 v = missionTransform.position + missionTransform.rotation*new Vector3(-14, 0, 0);
         PlayerHealth.instance.gameObject.transform.position = v;
         PlayerHealth.instance.gameObject.transform.rotation = Quaternion.identity;
         HidePanel("PanelMissionF");

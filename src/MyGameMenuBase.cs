@@ -123,12 +123,12 @@ public abstract class MyGameMenuBase : MonoBehaviour
             Debug.Log(aus.Count);
             // Only sources playing now are muted and remembered, so resume leaves sources muted
             // elsewhere untouched.
-            foreach (AudioSource variabla in FindObjectsOfType<AudioSource>())
+            foreach (AudioSource source in FindObjectsOfType<AudioSource>())
             {
-                if (!variabla.isPlaying) continue;
+                if (!source.isPlaying) continue;
 
-                aus.Add(variabla);
-                variabla.mute = true;
+                aus.Add(source);
+                source.mute = true;
             }
         }
         else
@@ -138,14 +138,14 @@ public abstract class MyGameMenuBase : MonoBehaviour
                 GameObject.Find("EasyTouchControlsCanvas").transform.GetChild(2).gameObject.SetActive(true);
             }
 
-            foreach (var va in aus)
+            foreach (var source in aus)
             {
                 // Sources destroyed during the pause are skipped.
-                if (!va)
+                if (!source)
                 {
                     continue;
                 }
-                va.mute = false;
+                source.mute = false;
             }
 
             Time.timeScale = 1;

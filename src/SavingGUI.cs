@@ -12,10 +12,10 @@ public class SavingGUI : MonoBehaviour {
         // Fades in, adds three dots on real-time delays so they still run while paused, then fades
         // out.
         TweenAlpha.Begin(gameObject, 0.5f, 1).PlayForward();
-        StartCoroutine("AaEnumerator");
+        StartCoroutine("AddDots");
 
     }
-    public IEnumerator AaEnumerator()
+    public IEnumerator AddDots()
     {
         yield return new WaitForSecondsRealtime(0.75f);
         tUiLabel.text = tUiLabel.text + ".";

@@ -26,13 +26,13 @@ public class ScreanMarker : MonoBehaviour {
 		 thisLocation = transform;
 		 thisLocation.parent = location;			
 		 thisLocation.localPosition = Vector3.zero;
-		 Invoke("SteM",0.5f);
+		 Invoke("StartMarker",0.5f);
 	}
-	public void SteM() { 
+	public void StartMarker() { 
 		
 		var player= PlayerHealth.instance;
 		// Retries every 0.5 s until a player exists.
-		if(!player) {Invoke("SteM",0.5f); return;}
+		if(!player) {Invoke("StartMarker",0.5f); return;}
 		var ar = Screen.width/ (float)Screen.height;
 		scrGameObject = Instantiate(gt);
 		scrTransform = scrGameObject.transform;
@@ -53,7 +53,7 @@ public class ScreanMarker : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// a is set only at the end of SteM, so nothing runs before the fields are assigned.
+	/// a is set only at the end of StartMarker, so nothing runs before the fields are assigned.
 	/// </summary>
 	void Update () { if(!a) return;
 		d = (int)Vector3.Distance(playerTransform.position, thisLocation.position);

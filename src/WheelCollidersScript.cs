@@ -5,7 +5,7 @@ public class WheelCollidersScript : MonoBehaviour
 
     private AudioSource m_AudioSource;
     bool playingAudio;
-    bool pl = false;
+    bool playRequested = false;
     // Use this for initialization
     void Start()
     {
@@ -27,7 +27,7 @@ public class WheelCollidersScript : MonoBehaviour
     /// </summary>
     public void PlayAudio()
     {
-        pl = true;
+        playRequested = true;
 
         if (!playingAudio)
         {
@@ -49,9 +49,9 @@ public class WheelCollidersScript : MonoBehaviour
     }
     public IEnumerator StartPlayAudio()
     {
-        pl = false;
+        playRequested = false;
         yield return new WaitForSeconds(.1f);
-        if (pl)
+        if (playRequested)
         StartCoroutine("StartPlayAudio");
         else
         StopAudio();

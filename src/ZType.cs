@@ -9,12 +9,12 @@ public class ZType : MonoBehaviour
 {
     private bool meActivate;
 
-    private UnityAction aa;
+    private UnityAction onDieAction;
 
     private Transform myTransform;
     private Transform playerTransform;
 
-    private bool setAa;
+    private bool setOnDie;
 
     private float spawnDistance = 50;
 
@@ -44,9 +44,9 @@ public class ZType : MonoBehaviour
         gameObject.transform.parent = null;
         Destroy(gameObject);
         // The die listener attaches only if one was registered before activation.
-        if (setAa)
+        if (setOnDie)
         {
-            g.GetComponent<AICControllerBase>().onDie.AddListener(aa);
+            g.GetComponent<AICControllerBase>().onDie.AddListener(onDieAction);
         }
         return g;
     }
@@ -59,9 +59,9 @@ public class ZType : MonoBehaviour
         } else { Invoke("CheckSpawn", 1); }
     }
 
-    public void SetStartOnDie(UnityAction aaa)
+    public void SetStartOnDie(UnityAction action)
     {
-        setAa = true;
-        aa = aaa;
+        setOnDie = true;
+        onDieAction = action;
     }
 }
