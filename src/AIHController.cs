@@ -242,15 +242,13 @@ public class AIHController : AICControllerBase {
             return;
         }
 
-        Quaternion a;
-
         QuickPool.PoolsManager.Spawn("PistolMuzzleFire", attackEffectTransform.position, attackEffectTransform.rotation);
 
         // The shot hits only if the random roll passes, the line first reaches the truck body and
         // no stagger is active; the muzzle flash plays regardless.
         if ((Random.Range(0, 100) <= tochnost) && Physics.Linecast(aiTransform.position, targetTransform.position + Vector3.up, out hit, lMask) && hit.collider.CompareTag("TruckBody") && (getDamage == false))
         {
-            a = Quaternion.FromToRotation(Vector3.up, hit.normal);
+            Quaternion a = Quaternion.FromToRotation(Vector3.up, hit.normal);
             // The impact effect is nudged along the normal to keep it off the surface.
             QuickPool.PoolsManager.Spawn("ImpactMetalH", hit.point + (hit.normal * 0.001f), a);
             aiTarget.SendMessage("ApplyDamage", aiDamage);
@@ -328,7 +326,6 @@ public class AIHController : AICControllerBase {
             Invoke("StartCollisionDamage", 0.15f);
         }
         else { if (!startDestroy) StartCoroutine("StartDestroy"); }
-        ;
     }
     /// <summary>
     /// Unlike the melee version, changes of exactly 0.1 are also ignored.

@@ -105,8 +105,7 @@ public class AISpawner : MonoBehaviour
                 }
             }
         }
-        GameObject g = Instantiate(spawnObject, position, myTransform.rotation);
-        return g;
+        return Instantiate(spawnObject, position, myTransform.rotation);
     }
 
     /// <summary>

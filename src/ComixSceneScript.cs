@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using System.Collections.Generic;
-using System.Linq;
 
 public class ComixSceneScript : MonoBehaviour
 {

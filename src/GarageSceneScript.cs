@@ -67,10 +67,8 @@ public class GarageSceneScript : GarageSceneScriptBase
 		// stops. cameraPos is appended to and sizes car cycling in RLCar.
 		for (int i = 0; i < 5; i++) {
 			carsList.Add(new Cars(){carObject = GameObject.Find("car" + (i + 1)), price = gs.carPrice[i]});
-			CarInfo c = MyGameSaver.GetCar(i);
-			carInfoList.Add(c);
-			CarInfo c1 = MyGameSaver.GetSelectedCar(i);
-			carSelectedInfoList.Add(c1);
+			carInfoList.Add(MyGameSaver.GetCar(i));
+			carSelectedInfoList.Add(MyGameSaver.GetSelectedCar(i));
 			cameraPos.Add(GameObject.Find("p" + i).transform);
 		}
 

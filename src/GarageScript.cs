@@ -162,34 +162,26 @@ public class GarageScript : MonoBehaviour
     /// </summary>
     public int GetUPrice(int cu, int cl)
     {
-        int uPrice;
-
         if (cu != 0)
         {
-            uPrice = upgradesObjList[cu - 1].GetUItem(cl).uLevelPrice;
+            return upgradesObjList[cu - 1].GetUItem(cl).uLevelPrice;
         }
         else
         {
-            uPrice = weaponPrice[cl];
+            return weaponPrice[cl];
         }
-
-        return uPrice;
     }
 
     public string GetTitles(int cu)
     {
-        string text;
-
         if (cu != 0)
         {
-            text = upgradesObjList[cu - 1].upgradeName;
+            return upgradesObjList[cu - 1].upgradeName;
         }
         else
         {
-            text = titleWeapons;
+            return titleWeapons;
         }
-
-        return text;
     }
 
     /// <summary>

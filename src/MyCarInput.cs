@@ -12,8 +12,6 @@ public class MyCarInput : MonoBehaviour
     RCCNGUIController s;
     RCCNGUIController a;
     RCCNGUIController d;
-    float vx;
-    float vy;
     void Start()
     {
         carController = MyGameSaver.CControls;
@@ -49,10 +47,8 @@ public class MyCarInput : MonoBehaviour
         }
         if (carController == 1)
         {
-            vx = ETCInput.GetAxis("Horizontal");
-            x = Mathf.Clamp(vx , -1, 1);
-            vy = ETCInput.GetAxis("Vertical");
-            y = Mathf.Clamp(vy, -1, 1);
+            x = Mathf.Clamp(ETCInput.GetAxis("Horizontal"), -1, 1);
+            y = Mathf.Clamp(ETCInput.GetAxis("Vertical"), -1, 1);
         }
         if (carController == 2)
         {

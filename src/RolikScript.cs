@@ -4,12 +4,11 @@ public class RolikScript : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        GameObject t = gameObject;
         for (int i = 0, p = transform.childCount; i < p; i ++) {
             Transform child = transform.GetChild(i);
             // Every child must have an AICControllerBase, and each one gets this object as its
             // target.
-            child.gameObject.GetComponent <AICControllerBase>().SetTarget (t);
+            child.gameObject.GetComponent <AICControllerBase>().SetTarget (gameObject);
         }
 	}
 	

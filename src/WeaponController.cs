@@ -125,8 +125,7 @@ public class WeaponController : MonoBehaviour {
 		
 		btnFire = FindObjectOfType <BtnFire>();
 		
-		GameObject goUpgr = FindObjectOfType <CarUpgrades>().gameObject;
-		goUpgr.GetComponent <CarUpgrades> ().UpgradeAmunition(this);
+		FindObjectOfType <CarUpgrades>().UpgradeAmunition(this);
 		
 		// startBullets is recorded after the upgrades but before the saved count, so refills are
 		// based on the upgraded capacity.
