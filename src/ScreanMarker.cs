@@ -17,8 +17,8 @@ public class ScreanMarker : MonoBehaviour {
 	private	Transform camTransform;
 	private	float w;
 	private	int h;
-	private bool _setA;
-	private bool a;
+	private bool signShown;
+	private bool started;
 	
 	public void SetMarker(Transform location) { 
 	
@@ -48,20 +48,20 @@ public class ScreanMarker : MonoBehaviour {
 		h = thisCamera.pixelHeight;	
 		rx= thisCamera.pixelRect.x*2;
 		ry= thisCamera.pixelRect.y*2;
-		SetA(true);
-		a=true;	
+		ShowSign(true);
+		started=true;	
 	}
 	
 	/// <summary>
-	/// a is set only at the end of StartMarker, so nothing runs before the fields are assigned.
+	/// started is set only at the end of StartMarker, so nothing runs before the fields are assigned.
 	/// </summary>
-	void Update () { if(!a) return;
+	void Update () { if(!started) return;
 		d = (int)Vector3.Distance(playerTransform.position, thisLocation.position);
 		
 		// Hides below minMV but shows again only above maxMV; between the two the previous
 		// visibility is kept.
-		if(d < minMV ) {SetA(false);return;}  
-		else if( d > maxMV)  SetA(true);
+		if(d < minMV ) {ShowSign(false);return;}  
+		else if( d > maxMV)  ShowSign(true);
 		
 		ScreenPosition = thisCamera.WorldToScreenPoint(thisLocation.position);
 		// Converts pixels to the 0–1 range, e.g. x 960 with w 1920 gives 0.5.
@@ -82,9 +82,9 @@ public class ScreanMarker : MonoBehaviour {
 	}
 	void OnDisable() { if(scrGameObject) Destroy(scrGameObject); }
 	
-	void SetA(bool aa) {
-		if(aa==_setA) return;
-		scrGameObject.SetActive(aa);
-		_setA=aa; 
+	void ShowSign(bool show) {
+		if(show==signShown) return;
+		scrGameObject.SetActive(show);
+		signShown=show; 
 	}
 }

@@ -4,7 +4,7 @@ public class WFXRotation : MonoBehaviour {
 	Transform myTransform;
 	public float rSpeed=500;
 	public float speedV=900;
-	bool s;
+	bool playing;
 	float crSpeed;
 	
 	// Use this for initialization
@@ -14,18 +14,18 @@ public class WFXRotation : MonoBehaviour {
 	}
 
 	public void PlayWFX() {
-		s = true;
+		playing = true;
 	}
 	
 	public void StopWFX() {
-		s = false;
+		playing = false;
 	}
 		
 
 	// Update is called once per frame
 	void Update ()
 	{
-		if (s) {
+		if (playing) {
 			// The last acceleration step can overshoot rSpeed by up to one frame's increment.
 			if (crSpeed<rSpeed){ 
 				crSpeed+=Time.deltaTime*speedV;
