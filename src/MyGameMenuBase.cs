@@ -86,7 +86,6 @@ public abstract class MyGameMenuBase : MonoBehaviour
             if (panel.name != s) continue;
 
             // Each hide queues its panel, and each HideDelay turns off the oldest pending one.
-            myGameMenu.go = panel;
             myGameMenu.hidePanels.Enqueue(panel);
             if (s == "PanelPause")
             {
